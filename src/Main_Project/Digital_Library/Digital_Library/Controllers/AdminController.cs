@@ -114,6 +114,7 @@ namespace Digital_Library.Controllers
             thisUser.Email = email;
             thisUser.Password = Password;
             thisUser.Address = Address;
+            thisUser.Role = "User";
             dbadd.Users.InsertOnSubmit(thisUser);
             dbadd.SubmitChanges();
             return RedirectToAction("UserDetail", "Admin");
@@ -189,7 +190,7 @@ namespace Digital_Library.Controllers
             for (int i = 0; i < Request.Files.Count; i++)
             {
                 var x = Request.Files[i];
-                x.SaveAs(Server.MapPath("~\\Files\\"+ ImageName +".jpg"));
+                x.SaveAs(Server.MapPath("~/Files/"+ ImageName +".jpg"));
             }
             return RedirectToAction("Congrats","Admin");
         }

@@ -72,6 +72,23 @@ namespace Digital_Library.Controllers
             }
             return RedirectToAction("SignUp4", "User");
         }
+        public ActionResult LogInValid()
+        {
+            DataClasses1DataContext dd = new DataClasses1DataContext();
+            var UsersTable = dd.Users.ToList();
+            foreach (var x in UsersTable)
+            {
+                if (x.Name == Request["Name"] && x.Password == Request["Password"])
+                {
+                    if (x.Role == "Admin")
+                    {
+                        return RedirectToAction("AdminIndex", "Admin");
+                    }
+                    return RedirectToAction("ShowProfile", "User");
+                }
+            }
+            return RedirectToAction("LogIn", "User");
+        }
         public ActionResult SignUp2()
         {
             return View();

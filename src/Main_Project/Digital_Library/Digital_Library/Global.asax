@@ -1,0 +1,1 @@
+<%@ Application Codebehind="Global.asax.cs" Inherits="Digital_Library.MvcApplication" Language="C#" %>
