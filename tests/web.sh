@@ -4,14 +4,14 @@ cd "$(dirname "$0")/.."
 site=src/Main_Project/Digital_Library/Digital_Library
 db=$site/App_Data/Library.db
 export PORT=8081 BACKEND_PORT=9001
-url=http://127.0.0.1:$PORT pass=0 fail=0
+url=http://127.0.0.1:$PORT pass=0 fail=0 jar=$(mktemp)
 rm -f $db $site/Files/*.jpg
 ./start.sh & pid=$!
 for i in $(seq 90); do curl -s -o /dev/null $url/User/News && break; sleep 1; done
 
 # check EXPECT TEXT PATH [curl args]: EXPECT is the status or the redirect's path, TEXT is in the body (!TEXT is not)
 check() {
-    local r=$(curl -s -w '\n%{http_code} %{redirect_url}' "${@:4}" "$url/$3") s
+    local r=$(curl -s -w '\n%{http_code} %{redirect_url}' -b $jar -c $jar "${@:4}" "$url/$3") s
     s=${r##*$'\n'}
     if [[ ($s == "$1 " || $s == "302 $url/$1") && ($2 == !* && $r != *"${2#!}"* || $2 != !* && $r == *"$2"*) ]]
     then pass=$((pass+1)); else fail=$((fail+1)); echo "FAIL: $3 ($s)"; fi
@@ -23,6 +23,8 @@ for p in AboutUs:"About us" ContactUs:"Contact us" Services:Services News:News; 
 sqlite3 $db "INSERT INTO Books (BName, BWriter, CategoryName) VALUES ('Dune', 'Herbert', 'Novel')"
 check 200 "<td>Dune</td><td>Herbert</td><td>Novel</td>" User/Collection
 
+check User/LogIn "" Admin/UserDetail
+check Admin/AdminIndex "" User/LogInValid -d "Name=admin&Password=admin"
 for a in ShowProfile UserDetail MoreDetail BookDetail MoreBook Books Categories ShowCategories; do check 200 "href=\"/Admin/$a\"" Admin/AdminIndex; done
 check 200 "No readers yet" Admin/MoreDetail
 check Admin/ShowProfile "" Admin/Save -d "Name=admin&Email=boss@library&Password=admin&Address=Main"
@@ -40,13 +42,14 @@ check 200 "!renamed" Admin/MoreDetail
 check User/SignUp2 "" User/SignUpValid -d "Name=reader&Password=pw&Email=r@x&Address=Town"
 same "$(sqlite3 $db "SELECT Role FROM Users WHERE Name = 'reader'")" User
 check User/SignUp4 "" User/SignUpValid -d "Name=reader&Password=pw&Email=r@x&Address=Town"
-check Admin/AdminIndex "" User/LogInValid -d "Name=admin&Password=admin"
 check User/ShowProfile "" User/LogInValid -d "Name=reader&Password=pw"
 check User/LogIn "" User/LogInValid -d "Name=reader&Password=wrong"
 check 200 "DownloadBook" User/ShowProfile
 echo book text > $site/Files/book.jpg
 check 200 'href="/Files/book.jpg"' User/DownloadBook
 check 200 "book text" Files/book.jpg
+check User/LogIn "" Admin/AdminIndex
+check Admin/AdminIndex "" User/LogInValid -d "Name=admin&Password=admin"
 
 check Admin/Nothing "" Admin/BookAdd -d "BName=Emma&WName=Austen&CName=Novel"
 check 200 "<td>Emma</td>" Admin/BookDetail
@@ -65,6 +68,6 @@ check Admin/Congrats "" Admin/SaveImage -F Name=cover -F "File=@-;filename=c.jpg
 check 200 "cover image" Files/cover.jpg
 
 kill $pid; wait $pid
-rm -f $site/Files/*.jpg
+rm -f $site/Files/*.jpg $jar
 echo "$pass passed, $fail failed"
 [ $fail = 0 ]

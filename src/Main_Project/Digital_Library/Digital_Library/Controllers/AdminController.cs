@@ -10,6 +10,13 @@ namespace Digital_Library.Controllers
 {
     public class AdminController : Controller
     {
+        protected override void OnAuthorization(AuthorizationContext filterContext)
+        {
+            if ((String)Session["Role"] != "Admin")
+            {
+                filterContext.Result = RedirectToAction("LogIn", "User");
+            }
+        }
         // GET: Admin
         public ActionResult AdminIndex()
         {
@@ -190,7 +197,7 @@ namespace Digital_Library.Controllers
             for (int i = 0; i < Request.Files.Count; i++)
             {
                 var x = Request.Files[i];
-                x.SaveAs(Server.MapPath("~/Files/"+ ImageName +".jpg"));
+                x.SaveAs(Server.MapPath("~/Files/"+ System.IO.Path.GetFileName(ImageName) +".jpg"));
             }
             return RedirectToAction("Congrats","Admin");
         }

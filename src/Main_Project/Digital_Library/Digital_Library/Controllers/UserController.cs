@@ -80,6 +80,7 @@ namespace Digital_Library.Controllers
             {
                 if (x.Name == Request["Name"] && x.Password == Request["Password"])
                 {
+                    Session["Role"] = x.Role;
                     if (x.Role == "Admin")
                     {
                         return RedirectToAction("AdminIndex", "Admin");
