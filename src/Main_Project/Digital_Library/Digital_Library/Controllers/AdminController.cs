@@ -36,11 +36,11 @@ namespace Digital_Library.Controllers
             String NewPas = Request["Password"];
             String newAdd = Request["Address"];
             DataClasses1DataContext dblpd = new DataClasses1DataContext();
-            var adayup = dblpd.Users.First(x => x.Id == 1);
-            adayup.Name = NewN;
-            adayup.Email = NewEm;
-            adayup.Password = NewPas;
-            adayup.Address = newAdd;
+            var thisAdmin = dblpd.Users.First(x => x.Id == 1);
+            thisAdmin.Name = NewN;
+            thisAdmin.Email = NewEm;
+            thisAdmin.Password = NewPas;
+            thisAdmin.Address = newAdd;
             dblpd.SubmitChanges();
             return Redirect("ShowProfile");
         }
@@ -81,8 +81,8 @@ namespace Digital_Library.Controllers
         {
             id = Int32.Parse(Request["Id"]);
             DataClasses1DataContext d = new DataClasses1DataContext();
-            var getId = d.Users.First(a => a.Id == id);
-            d.Users.DeleteOnSubmit(getId);
+            var thisUser = d.Users.First(a => a.Id == id);
+            d.Users.DeleteOnSubmit(thisUser);
             d.SubmitChanges();
             return RedirectToAction("MoreDetail","Admin");
 
@@ -90,8 +90,8 @@ namespace Digital_Library.Controllers
         public ActionResult UpdateUser1(Int32 Id)
         {
             DataClasses1DataContext d = new DataClasses1DataContext();
-            var Admin = d.Users.First(x => x.Id == Id);
-            return View(Admin);
+            var thisUser = d.Users.First(x => x.Id == Id);
+            return View(thisUser);
         }
         public ActionResult UpdateUser()
         {
@@ -101,11 +101,11 @@ namespace Digital_Library.Controllers
             String password = Request["Password"];
             String address = Request["Address"];
             DataClasses1DataContext dblpd = new DataClasses1DataContext();
-            var adayup = dblpd.Users.Single(a => a.Id == id);
-            adayup.Name = Name;
-            adayup.Email = Email;
-            adayup.Password = password;
-            adayup.Address = address;
+            var thisUser = dblpd.Users.Single(a => a.Id == id);
+            thisUser.Name = Name;
+            thisUser.Email = Email;
+            thisUser.Password = password;
+            thisUser.Address = address;
             dblpd.SubmitChanges();
             return RedirectToAction("MoreDetail","Admin");
         }
@@ -183,11 +183,11 @@ namespace Digital_Library.Controllers
             cn = Request["CName"];
             bn = Request["BName"];
             DataClasses1DataContext dbba = new DataClasses1DataContext();
-            Book thism = new Book();
-            thism.BName = bn;
-            thism.BWriter = wn;
-            thism.CategoryName = cn;
-            dbba.Books.InsertOnSubmit(thism);
+            Book thisBook = new Book();
+            thisBook.BName = bn;
+            thisBook.BWriter = wn;
+            thisBook.CategoryName = cn;
+            dbba.Books.InsertOnSubmit(thisBook);
             dbba.SubmitChanges();
             return RedirectToAction("Nothing","Admin");
         }
@@ -215,16 +215,16 @@ namespace Digital_Library.Controllers
         {
             id = Int32.Parse(Request["Id"]);
             DataClasses1DataContext d = new DataClasses1DataContext();
-            var getId = d.Books.First(a => a.Id == id);
-            d.Books.DeleteOnSubmit(getId);
+            var thisBook = d.Books.First(a => a.Id == id);
+            d.Books.DeleteOnSubmit(thisBook);
             d.SubmitChanges();
             return RedirectToAction("MoreBook", "Admin");
         }
         public ActionResult UpdateBook1(Int32 Id)
         {
             DataClasses1DataContext d = new DataClasses1DataContext();
-            var Admin = d.Books.First(x => x.Id == Id);
-            return View(Admin);
+            var thisBook = d.Books.First(x => x.Id == Id);
+            return View(thisBook);
         }
         public ActionResult UpdateBook(int id)
         {
@@ -233,10 +233,10 @@ namespace Digital_Library.Controllers
             String cat = Request["CName"];
             String writer = Request["WName"];
             DataClasses1DataContext dblpd = new DataClasses1DataContext();
-            var adayup = dblpd.Books.Single(a => a.Id == id);
-            adayup.BName = book;
-            adayup.BWriter = writer;
-            adayup.CategoryName = cat;
+            var thisBook = dblpd.Books.Single(a => a.Id == id);
+            thisBook.BName = book;
+            thisBook.BWriter = writer;
+            thisBook.CategoryName = cat;
             dblpd.SubmitChanges();
             return RedirectToAction("MoreBook", "Admin");
         }
