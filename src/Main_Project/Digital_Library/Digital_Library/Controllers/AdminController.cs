@@ -67,15 +67,15 @@ namespace Digital_Library.Controllers
         {
             DataClasses1DataContext d = new DataClasses1DataContext();
             var user1 = d.Users.ToList();
-            var anotherUser = new List<User>();
+            var readers = new List<User>();
             foreach (var x in user1)
             {
                 if (x.Role == "User")
                 {
-                    anotherUser.Add(x);
+                    readers.Add(x);
                 }
             }
-            return View(anotherUser);
+            return View(readers);
         }
         public ActionResult DeleteUser(int id)
         {
